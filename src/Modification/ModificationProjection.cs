@@ -1,0 +1,130 @@
+using System.Collections;
+using ALBELOR.ContextComponents.Shop.BC.Modification.Event;
+using ALBELOR.ContextComponents.Shop.BC.Order;
+using ALBELOR.ES;
+
+// ReSharper disable once CheckNamespace
+namespace ALBELOR.ContextComponents.Shop.BC.Modification
+{
+    /// <summary>
+    /// Read model of current modifications, indexed by ID and by group; each entry sits in both
+    /// indexes at once.
+    /// </summary>
+    public class ModificationProjection : Projection<ModificationProjection>, IEnumerable<ModificationProjection.ModificationEntry>
+    {
+        /// <summary>
+        /// Includes every entry not marked disabled, so opened entries count as enabled.
+        /// </summary>
+        public IEnumerable<ModificationEntry> EnabledModifications
+            => Modifications.Values.Where(discount => !discount.IsDisabled);
+        
+        public IEnumerable<ModificationEntry> GetModifications() => Modifications.Values;
+
+        public IEnumerable<string> GetGroups() => Groups.Keys;
+
+        /// <summary>
+        /// Returns null for an unknown ID instead of throwing.
+        /// </summary>
+        public ModificationEntry this[AggregateID<Modification> id] =>
+            Modifications.GetValueOrDefault(id);
+
+        public IEnumerable<ModificationEntry> this[string group]
+        {
+            get
+            {
+                var p = Groups.GetValueOrDefault(group);
+                // An unknown group yields an empty sequence, never null.
+                return p ?? Enumerable.Empty<ModificationEntry>();
+            }
+        }
+
+        IEnumerator<ModificationEntry> IEnumerable<ModificationEntry>.GetEnumerator() =>
+            Modifications.Values.GetEnumerator();
+
+        IEnumerator IEnumerable.GetEnumerator() =>
+            Modifications.Values.GetEnumerator();
+
+        public int Count => Modifications.Count;
+        
+        #region projection model
+
+        readonly Dictionary<AggregateID<Modification>, ModificationEntry> Modifications = new();
+        readonly Dictionary<string, List<ModificationEntry>> Groups = new();
+
+        public class ModificationEntry
+        {
+            public AggregateID<Modification> ModificationID { get; }
+            public BaseModificationInfo Info { get; internal set; }
+            public bool IsDisabled { get; internal set; }
+        
+            public ModificationEntry(AggregateID<Modification> id, BaseModificationInfo info)
+            {
+                ModificationID = id;
+                Info = info;
+            }
+
+            public AlterationItem GetAlterationItem() =>
+                new(ModificationID, Info.Title, Info.Alteration);
+        }
+
+        #endregion
+
+        #region event handlers
+
+        void On(ModificationOpened @event)
+            => AddModification(@event.ID, @event.Info);
+
+        void On(ModificationClosed @event)
+            => RemoveModification(@event.ID);
+
+        /// <summary>
+        /// Throws if the modification was never opened or is already closed.
+        /// </summary>
+        void On(ModificationEnabled @event)
+            => Modifications[@event.ID].IsDisabled = false;
+
+        void On(ModificationDisabled @event)
+            => Modifications[@event.ID].IsDisabled = true;
+
+        /// <summary>
+        /// Removing first drops the entry from its old group, so a changed group leaves no stale
+        /// entry behind.
+        /// </summary>
+        void On(ModificationChanged @event)
+        {
+            RemoveModification(@event.ID);
+            AddModification(@event.ID, @event.Info);
+        }
+
+        #endregion
+
+        #region helper
+
+        void AddModification(AggregateID<Modification> discountID, BaseModificationInfo info)
+        {
+            var entry = new ModificationEntry(discountID, info);
+            // Throws on a duplicate ID, so an open for an ID already present fails.
+            Modifications.Add(discountID, entry);
+            if (!Groups.TryGetValue(info.Group, out var list))
+                Groups.Add(info.Group, list = new List<ModificationEntry>());
+            list.Add(entry);
+        }
+
+        void RemoveModification(AggregateID<Modification> discountID)
+        {
+            // Throws for an unknown ID; the group comes from the stored info, not the event's.
+            var group = Modifications[discountID].Info.Group;
+            if (Groups.TryGetValue(group, out var list))
+            {
+                // Iterates a copy because removing from the list being enumerated would throw.
+                foreach (var modificationEntry in list.ToArray())
+                    if (modificationEntry.ModificationID == discountID)
+                        list.Remove(modificationEntry);
+            }
+            // An emptied group keeps its key, so GetGroups can list groups with no entries.
+            Modifications.Remove(discountID);
+        }
+        
+        #endregion
+    }
+}

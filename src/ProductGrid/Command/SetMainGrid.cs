@@ -1,0 +1,13 @@
+using System.ComponentModel.DataAnnotations;
+using ALBELOR.ContextComponents.UserManagement.BC;
+using ALBELOR.ES;
+using ALBELOR.Utils;
+using ALBELOR.Utils.Validation;
+using ALBELOR.Values;
+
+namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Command;
+
+/// <summary>
+/// Names the grid to make main; the cast types null as BasePermission.
+/// </summary>
+public record SetMainGrid(AggregateID<BC.ProductGrid.ProductGrid> ID) : AggregateCommand<BC.ProductGrid.ProductGrid>(ID, (BasePermission)null);
