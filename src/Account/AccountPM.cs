@@ -2,7 +2,6 @@ using ALBELOR.ContextComponents.Shop.BC.Account.Command;
 using ALBELOR.ContextComponents.Shop.BC.Order;
 using ALBELOR.ContextComponents.Shop.BC.Order.Event;
 using ALBELOR.ES;
-using ALBELOR.ES.Services;
 using System.Collections.Generic;
 
 namespace ALBELOR.ContextComponents.Shop.BC.Account

@@ -17,7 +17,7 @@ public interface IDiscountRestriction : ITransferObject
 {
     bool IsDiscountable(OrderItem orderItem);
 
-    (ValueInfo, ReductionInfo?) ApplyDiscount(OrderItem orderItem, DiscountProjection.DiscountEntry? discount)
+    (IValueInfo, ReductionInfo?) ApplyDiscount(OrderItem orderItem, DiscountProjection.DiscountEntry? discount)
     {
         // Items that do not qualify keep their current value, or ValueInfo.Default if they carry
         // no value. No reduction record is made for them.

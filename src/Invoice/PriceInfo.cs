@@ -59,7 +59,7 @@ public record PriceInfo : ITransferObject
 	/// Gross is rounded first, then net is derived. Gross 11.90 at 0.19 gives net 10.00 and VAT
 	/// 1.90.
 	/// </summary>
-	public static PriceInfo FromGross(decimal grossAmount, decimal vatPercent)
+	public static PriceInfo FromGross(decimal grossAmount, decimal vatPercent = 0)
 	{
 		grossAmount = MoneyRounding(grossAmount);
 		var netAmount = MoneyRounding(grossAmount / (1 + vatPercent));

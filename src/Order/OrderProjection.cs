@@ -6,7 +6,7 @@ using ALBELOR.Sys;
 using ALBELOR.ContextComponents.Shop.BC.Order.Event;
 using ALBELOR.ContextComponents.Shop.BC.Payment;
 
-using Event = ALBELOR.ContextComponents.Shop.BC.Order.Event.Event;
+using ALBELOR.ContextComponents.UserManagement.BC;
 using PaymentEvent = ALBELOR.ContextComponents.Shop.BC.Payment.Event;
 
 using PaymentState = ALBELOR.ContextComponents.Shop.BC.Payment.PaymentState;

@@ -1,8 +1,6 @@
 using ALBELOR.ES;
 using ALBELOR.Sys;
-using ALBELOR.Sys.Local;
 using ALBELOR.ContextComponents.Shop.BC.ProductCatalog;
-using ALBELOR.Sys.SearchQuery;
 
 namespace ALBELOR.ContextComponents.Shop.BC.SpecialEvent;
 

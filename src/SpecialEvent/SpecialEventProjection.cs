@@ -1,3 +1,4 @@
+using ALBELOR.ContextComponents.UserManagement.BC.IdentityAndAccess;
 using ALBELOR.ES;
 using ALBELOR.Sys;
 using ALBELOR.ContextComponents.Shop.BC.ProductCatalog;

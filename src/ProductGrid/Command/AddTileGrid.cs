@@ -6,7 +6,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Command;
 /// Adds a tile that opens a nested grid; AddedGridID is the nested grid, while ID is the grid being
 /// edited.
 /// </summary>
-public record AddTileGrid( AggregateID<Domain.ProductGrid> ID,
-                           AggregateID<Domain.ProductGrid> AddedGridID,
+public record AddTileGrid( AggregateID<BC.ProductGrid.ProductGrid> ID,
+                           AggregateID<BC.ProductGrid.ProductGrid> AddedGridID,
                            AggregateID<Tile> TileID,
-                           TileInfo          TileInfo ) : UserManagement.BC.AggregateCommand<Domain.ProductGrid>( ID );
+                           TileInfo          TileInfo ) : UserManagement.BC.AggregateCommand<BC.ProductGrid.ProductGrid>( ID );

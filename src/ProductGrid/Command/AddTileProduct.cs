@@ -7,7 +7,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Command;
 /// Adds a tile that points to a catalogue product; ID names the grid the command applies to, passed
 /// to the base command.
 /// </summary>
-public record AddTileProduct( AggregateID<Domain.ProductGrid>             ID,
+public record AddTileProduct( AggregateID<BC.ProductGrid.ProductGrid>             ID,
                               AggregateID<Tile>               TileID,
                               TileInfo                        TileInfo,
-                              AggregateID<Product>  ProductID ) : UserManagement.BC.AggregateCommand<Domain.ProductGrid>( ID );
+                              AggregateID<Product>  ProductID ) : UserManagement.BC.AggregateCommand<BC.ProductGrid.ProductGrid>( ID );

@@ -6,7 +6,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Command;
 /// Repoints an existing tile at a nested grid; AddedGridID is the target grid, ID the grid being
 /// edited.
 /// </summary>
-public record ChangeTileGrid( AggregateID<Domain.ProductGrid> ID,
-                              AggregateID<Domain.ProductGrid> AddedGridID,
+public record ChangeTileGrid( AggregateID<BC.ProductGrid.ProductGrid> ID,
+                              AggregateID<BC.ProductGrid.ProductGrid> AddedGridID,
                               AggregateID<Tile> TileID,
-                              TileInfo TileInfo ) : UserManagement.BC.AggregateCommand<Domain.ProductGrid>( ID );
+                              TileInfo TileInfo ) : UserManagement.BC.AggregateCommand<BC.ProductGrid.ProductGrid>( ID );

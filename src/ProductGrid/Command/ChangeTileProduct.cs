@@ -7,7 +7,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Command;
 /// Same shape as AddTileProduct, but targets an existing tile by TileID, replacing its info and the
 /// product it points to.
 /// </summary>
-public record ChangeTileProduct( AggregateID<Domain.ProductGrid>             ID,
+public record ChangeTileProduct( AggregateID<BC.ProductGrid.ProductGrid>             ID,
                                  AggregateID<Tile>               TileID,
                                  TileInfo                        TileInfo,
-                                 AggregateID<Product>  ProductID ) : UserManagement.BC.AggregateCommand<Domain.ProductGrid>( ID );
+                                 AggregateID<Product>  ProductID ) : UserManagement.BC.AggregateCommand<BC.ProductGrid.ProductGrid>( ID );

@@ -6,7 +6,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Command;
 /// Moves a tile to a new grid position; NewXPos and NewYPos are plain ints with no range checked
 /// here.
 /// </summary>
-public record MoveTile( AggregateID<Domain.ProductGrid> ID,
+public record MoveTile( AggregateID<BC.ProductGrid.ProductGrid> ID,
                         AggregateID<Tile>               TileID,
                         int                             NewXPos,
-                        int                             NewYPos ) : UserManagement.BC.AggregateCommand<Domain.ProductGrid>( ID );
+                        int                             NewYPos ) : UserManagement.BC.AggregateCommand<BC.ProductGrid.ProductGrid>( ID );

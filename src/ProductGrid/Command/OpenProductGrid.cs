@@ -1,9 +1,6 @@
 using System.ComponentModel.DataAnnotations;
 using ALBELOR.ContextComponents.UserManagement.BC;
 using ALBELOR.ES;
-using ALBELOR.Utils;
-using ALBELOR.Utils.Validation;
-using ALBELOR.Values;
 
 namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Command;
 

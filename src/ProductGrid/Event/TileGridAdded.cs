@@ -8,4 +8,4 @@ namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Event;
 /// tile.
 /// </summary>
 public record TileGridAdded(AggregateID<BC.ProductGrid.ProductGrid> ID, AggregateID<BC.ProductGrid.ProductGrid> AddedGridID,
-  AggregateID<Tile.Tile> TileID, TileInfo TileInfo) : AggregateEvent<BC.ProductGrid.ProductGrid>(ID);
+  AggregateID<Tile> TileID, TileInfo TileInfo) : AggregateEvent<BC.ProductGrid.ProductGrid>(ID);

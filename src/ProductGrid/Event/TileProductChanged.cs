@@ -6,4 +6,4 @@ namespace ALBELOR.ContextComponents.Shop.BC.ProductGrid.Event;
 /// <summary>
 /// TileInfo and ProductID travel together; both describe the tile after the change.
 /// </summary>
-public record TileProductChanged(AggregateID<BC.ProductGrid.ProductGrid> ID, AggregateID<Tile.Tile> TileID, TileInfo TileInfo, AggregateID<BC.ProductCatalog.Product> ProductID) : AggregateEvent<BC.ProductGrid.ProductGrid>(ID);
+public record TileProductChanged(AggregateID<BC.ProductGrid.ProductGrid> ID, AggregateID<Tile> TileID, TileInfo TileInfo, AggregateID<BC.ProductCatalog.Product> ProductID) : AggregateEvent<BC.ProductGrid.ProductGrid>(ID);
