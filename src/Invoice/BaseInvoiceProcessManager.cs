@@ -156,7 +156,8 @@ public abstract class BaseInvoiceProcessManager : ProjectionBasedProcessManager
     {
         return new()
         {
-            Items = items.SelectMany(i => CustomTransformItem(i) ?? TransformItem(i)).ToArray(),
+            Items = items.SelectMany(i => CustomTransformItem(i) ?? TransformItem(i))
+                .Concat(SuccessfulPayments.Where(p => p.PaymentInfo.OrderID == orderID).SelectMany(TransformPayment)).ToArray(),
             DepositAmount = items.OfType<INeedDeposit>().Sum(s => s.NeededDepositAmount),
             Date = date,
             NumberRange = GetNumberRange(items),

@@ -28,6 +28,11 @@ public class InvoicePMHelper : Projection<InvoicePMHelper>
             orderEntry.AddOrderItem(new(orderItem));
     }
     
+    private void On(OrderInfoChanged @event)
+    {
+        Orders[@event.ID].SetCurrentVersion(@event.Order);
+    }
+
     private void On(OrderItemAdded @event)
     {
         Orders[@event.ID].AddOrderItem(new(@event.OrderItem));

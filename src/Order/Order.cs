@@ -156,6 +156,10 @@ public class Order : AggregateRoot<Order>
     {
         yield return new OrderCanceled(cmd.ID, cmd.OrderItemIDs, cmd.Reason);
     }
+    private IEnumerable<IInfrastructureEvent> On(RequestCanceledOrderRestoration cmd)
+    {
+        yield return new CanceledOrderRestorationRequested(cmd.ID);
+    }
     private IEnumerable<IInfrastructureEvent> On(RestoreCanceledOrder cmd)
     {
         // Passing !IsCancelled makes restore valid only while the order is cancelled.
@@ -227,6 +231,7 @@ public class Order : AggregateRoot<Order>
                 IsCancelled = false;
                 break;
             case OrderInfoChanged:
+            case CanceledOrderRestorationRequested:
             // These events change no state this aggregate checks.
             case OrderItemChanged:
             case OrderCommentSubmitted:

@@ -46,7 +46,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order
         public DateTimeOffset Edited { get; internal set; }
 
         public bool NeedsShipping => OrderItems.Any(a => a.OrderItem is ShippingOrderItem);
-        public decimal NeededDepositAmount => OrderItems.OfType<INeedDeposit>().Sum(s => s.NeededDepositAmount);
+        public decimal NeededDepositAmount => OrderItems.Select(i => i.OrderItem).OfType<INeedDeposit>().Sum(s => s.NeededDepositAmount);
 
 
         internal readonly Dictionary<AggregateID<decimal>, DepositUsageInfo> _UsedDeposits = new();
