@@ -17,12 +17,9 @@ public abstract record Alteration : ITransferObject
 /// </summary>
 public record AbsoluteAlteration(ModificationType Type, decimal AlterationValue) : Alteration
 {
-	public override PriceInfo UseAlteration(PriceInfo price) => PriceInfo.FromGross(
-		Type == ModificationType.Fee
-			? price.GrossAmount + AlterationValue
-			: Math.Max(0, price.GrossAmount - AlterationValue),
-		price.VatPercent
-	);
+	public override PriceInfo UseAlteration(PriceInfo price) => Type == ModificationType.Fee
+		? PriceInfo.FromGross(price.GrossAmount + AlterationValue, price.VatPercent)
+		: new AbsoluteReduction(AlterationValue).UseReduction(price);
 
 	public static AbsoluteAlteration Default(ModificationType type) => new(type, 0);
 }

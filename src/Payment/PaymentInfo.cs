@@ -24,8 +24,8 @@ namespace ALBELOR.ContextComponents.Shop.BC.Payment
             OrderID = orderID;
             Amount = amount;
             Deposit = deposit;
-            Tip = tip;
-            Fee = fee;
+            Tip = tip ?? PriceInfo.Zero;
+            Fee = fee ?? PriceInfo.Zero;
             OrderItems = orderItems;
             CashRegisterID = cashRegisterID;
         }
@@ -45,14 +45,12 @@ namespace ALBELOR.ContextComponents.Shop.BC.Payment
         /// <summary>
         /// A null tip is kept as PriceInfo.Zero, so readers need no null check.
         /// </summary>
-        private readonly PriceInfo _Tip = PriceInfo.Zero;
-        public PriceInfo Tip { get => _Tip; init => _Tip = value ?? PriceInfo.Zero; }
+        public PriceInfo Tip { get; init; }
 
         /// <summary>
         /// A null fee is kept as PriceInfo.Zero; a negative fee is a discount.
         /// </summary>
-        private readonly PriceInfo _Fee = PriceInfo.Zero;
-        public PriceInfo Fee { get => _Fee; init => _Fee = value ?? PriceInfo.Zero; }
+        public PriceInfo Fee { get; init; }
 
         /// <summary>
         /// The items this payment is for; null means the whole order.
