@@ -24,12 +24,13 @@ public abstract record Reduction(decimal ReductionValue) : ITransferObject
         {
             var subAmounts = valueInfo.SubAmounts;
 
-            // Only an absolute reduction adds a visible "Reduction" line. It is added before the
-            // reduction runs, so that line is reduced like every other sub-amount.
+            // An absolute reduction adds a visible "Reduction" line that takes the amount off the
+            // total once, never below zero, and leaves the other sub-amounts as they are; a
+            // relative one reduces every sub-amount.
             if (this is AbsoluteReduction)
-                subAmounts = subAmounts.Append(new PriceItem(LocalizableString.T("Reduction","Reduktion"), PriceInfo.FromGross(ReductionValue))).ToArray();
+                subAmounts = subAmounts.Append(new PriceItem(LocalizableString.T("Reduction","Reduktion"), PriceInfo.FromGross(-Math.Min(ReductionValue, valueInfo.Amount.GrossAmount)))).ToArray();
 
-            return new ValueInfo(UseReduction(subAmounts));
+            return new ValueInfo(this is AbsoluteReduction ? subAmounts : UseReduction(subAmounts));
         }
 
         // Without sub-amounts, only the single total amount is reduced.

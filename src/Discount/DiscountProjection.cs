@@ -78,13 +78,15 @@ namespace ALBELOR.ContextComponents.Shop.BC.Discount
 
         /// <summary>
         /// A change is a remove and re-add, so the group lists follow a changed Group and the entry
-        /// is rebuilt from the new info.
+        /// is rebuilt from the new info; it keeps its disabled flag.
         /// </summary>
         private void On(Event.DiscountChanged @event) {
+            var isDisabled = Discounts[@event.ID].IsDisabled;
             // Must run before AddDiscount, because Dictionary.Add throws on an ID that is still
             // present.
             RemoveDiscount(@event.ID);
             AddDiscount(@event.ID, @event.Info);
+            Discounts[@event.ID].IsDisabled = isDisabled;
         }
 
         private void AddDiscount(AggregateID<Discount> discountID, DiscountInfo info) {
@@ -144,8 +146,8 @@ namespace ALBELOR.ContextComponents.Shop.BC.Discount
 				// Items without a value price count as zero, so the discount then reduces zero.
 				var value = (orderItem as IValueOrderItem)?.ValueInfo.Amount ?? PriceInfo.Zero;
                 // Outside the date range, or for an item the restriction rejects, the price is
-                // returned unchanged.
-                return IsValidDate() && Info.Discountable.IsDiscountable(orderItem)
+                // returned unchanged; a discount without a restriction applies to every item.
+                return IsValidDate() && (Info.Discountable?.IsDiscountable(orderItem) ?? true)
                     ? Info.Reduction.UseReduction(value)
                     : value;
 			}

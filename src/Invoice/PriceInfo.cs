@@ -123,7 +123,13 @@ public record PriceInfo : ITransferObject
 	}
 
 	public static PriceInfo operator /(PriceInfo price, decimal quantity) =>
-		price * (1 / quantity);
+		price == null
+			? Zero
+			: new(MoneyRounding(price.GrossAmount / quantity),
+						MoneyRounding(price.NetAmount / quantity),
+						price.VatPercent,
+						MoneyRounding(price.VatAmount / quantity),
+						price.PriceDefinition);
 }
 
 public static class PriceInfoExtension

@@ -88,12 +88,14 @@ namespace ALBELOR.ContextComponents.Shop.BC.Modification
 
         /// <summary>
         /// Removing first drops the entry from its old group, so a changed group leaves no stale
-        /// entry behind.
+        /// entry behind. The new entry keeps the disabled flag.
         /// </summary>
         void On(ModificationChanged @event)
         {
+            var isDisabled = Modifications[@event.ID].IsDisabled;
             RemoveModification(@event.ID);
             AddModification(@event.ID, @event.Info);
+            Modifications[@event.ID].IsDisabled = isDisabled;
         }
 
         #endregion

@@ -204,10 +204,10 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order
             AggregateID<OrderItem>[]
                 itemIDs = items.Select(item => item.OrderItem.OrderItemID).ToArray();
 
-            // Payable counts the gross value of every value item in the group plus the additional
-            // cost of every grouped payment, matching how TotalAmount is built for the whole
-            // order.
-            var payable = items.Select(e => e.OrderItem).OfType<IValueOrderItem>().Sum(v => v.ValueInfo.Amount.GrossAmount)
+            // Payable counts the gross value of every uncanceled value item in the group plus the
+            // additional cost of every grouped payment, matching how TotalAmount is built for the
+            // whole order.
+            var payable = items.Where(e => !e.IsCanceled).Select(e => e.OrderItem).OfType<IValueOrderItem>().Sum(v => v.ValueInfo.Amount.GrossAmount)
                           + payments.Sum(p => p.AdditionalCost.GrossAmount);
 
             paymentGroup = new PaymentGroup(itemIDs, x, payable);

@@ -69,13 +69,17 @@ public class PaymentProjection : Projection<PaymentProjection>, IEnumerable<Paym
 
     /// <summary>
     /// Deleting first and adding again replaces the voucher; adding alone would throw, because the
-    /// code is already a key in Vouchers. The rebuilt entry starts with no payments and not
-    /// canceled.
+    /// code is already a key in Vouchers. The rebuilt entry keeps the payments made with the
+    /// voucher and starts not canceled.
     /// </summary>
     private void On(Order.Event.OrderItemChanged @event)
     {
+        var payments = GetMoneyVoucherEntry(@event.ID, @event.OrderItem.OrderItemID) is { } old
+            ? Vouchers[old.OrderItem.VoucherInfo.Code.Code].Payments.ToArray() : Array.Empty<PaymentEntry>();
         DeleteMoneyVoucher(@event.ID, @event.OrderItem.OrderItemID);
         AddMoneyVoucher(@event.ID, @event.OrderItem);
+        if (@event.OrderItem is MoneyVoucherOrderItem item)
+            foreach (var payment in payments) Vouchers[item.VoucherInfo.Code.Code].Add(payment);
     }
 
     private void On(Order.Event.OrderItemCancelled @event) =>

@@ -13,7 +13,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.ProductCatalog;
 /// </summary>
 public class ProductCatalog : AggregateRoot<ProductCatalog>
 {
-	private readonly HashSet<AggregateID<Product>> Products = new HashSet<AggregateID<Product>>();
+	private readonly List<AggregateID<Product>> Products = new List<AggregateID<Product>>();
 	private bool IsExisting = false;
 	private bool IsEnabled = false;
 	
@@ -67,10 +67,11 @@ public class ProductCatalog : AggregateRoot<ProductCatalog>
 	private IEnumerable<IInfrastructureEvent> On(ChangeProduct cmd)
 	{
 		ValidationHelper.AssertExists(IsExisting, cmd.ID);
-		cmd.Product.AssertValidInfo(cmd.ProductID);
+		cmd.Product.AssertValidInfo(cmd.ID);
 		if (!Products.Contains(cmd.ProductID))
 			throw new BCException<ProductCatalog>("Product ID not in product catalog", cmd.ID);
-		if (cmd.Product.ProductInfo.SubProducts != null && !cmd.Product.ProductInfo.SubProducts.All(Products.Contains))
+		// As on add, sub-products must be added before the product, so no product can contain itself.
+		if (cmd.Product.ProductInfo.SubProducts != null && !cmd.Product.ProductInfo.SubProducts.All(Products.TakeWhile(p => p != cmd.ProductID).Contains))
 			throw new BCException<ProductCatalog>("Product ID not in product catalog", cmd.ID);
 		yield return new ProductChanged(cmd.ID, cmd.ProductID, cmd.Product);
 	}

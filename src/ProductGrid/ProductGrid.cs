@@ -84,12 +84,14 @@ public class ProductGrid : AggregateRoot<ProductGrid>
     }
     
     /// <summary>
-    /// The linked grid id is passed through without the self-link check made on add.
+    /// The linked grid id gets the self-link check made on add.
     /// </summary>
     private IEnumerable<IInfrastructureEvent> On(ChangeTileGrid cmd)
     {
         if (!IsProductGridValid(cmd.ID)) yield break;
         if (!IsPlaceValid(cmd.ID, cmd.TileInfo, cmd.TileID)) yield break;
+        if (cmd.AddedGridID == cmd.ID)
+            throw ProductQuickSelectException.Create(cmd.ID, $"{TError.GridCannotLinkToItself}");
         yield return new TileGridChanged(
             cmd.ID,
             cmd.AddedGridID,

@@ -31,9 +31,9 @@ public class SpecialEventProjection : Projection<SpecialEventProjection>, IEnume
 
 	private void AddOrEdit(AggregateID<SpecialEvent> id, SpecialEventInfo info)
 	{
-		// Open and edit both replace the whole entry, so an edit resets the disabled flag held on
-		// the entry.
-		SpecialEvents[id] = new SpecialEventEntry(id, info);
+		// Open and edit both replace the whole entry; an edit keeps the disabled flag held on the
+		// entry.
+		SpecialEvents[id] = new SpecialEventEntry(id, info) { IsDisabled = SpecialEvents.GetValueOrDefault(id)?.IsDisabled ?? false };
 
 		// Managers are keyed by e-mail and the first one seen wins; later edits never update or
 		// remove an existing manager.

@@ -52,6 +52,10 @@ public class CatalogTests
         Assert.Throws<BCException<ProductCatalog>>(() => Store.Send(new AddProduct(Cat, seat, P("Seat again"))));
         Assert.Equal("Seat", Catalogs[seat].Product.ProductInfo.Title.ToString());
         Assert.Single(Catalogs.GetAllProducts());
+
+        var menu = Add(P("Menu"));
+        Assert.Throws<BCException<ProductCatalog>>(() => Store.Send(new ChangeProduct(Cat, seat, P("Seat", subs: seat))));
+        Assert.Throws<BCException<ProductCatalog>>(() => Store.Send(new ChangeProduct(Cat, seat, P("Seat", subs: menu))));
     }
 
     [Fact]

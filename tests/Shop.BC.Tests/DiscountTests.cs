@@ -60,11 +60,13 @@ public class DiscountTests
         var store = Shop.Start();
         var id = AggregateID<Discount>.Create();
         store.Send(new OpenDiscount(id, Info("Spring")));
+        store.Send(new DisableDiscount(id));
         store.Send(new ChangeDiscount(id, Info("Autumn")));
 
         Assert.Empty(DiscountProjection.Instance["Spring"]);
         Assert.Equal(id, Assert.Single(DiscountProjection.Instance["Autumn"]).DiscountID);
         Assert.Equal("Autumn", DiscountProjection.Instance[id].Info.Group);
+        Assert.True(DiscountProjection.Instance[id].IsDisabled);
     }
 
     [Fact]
@@ -79,6 +81,19 @@ public class DiscountTests
         Assert.Equal(10m, Entry(Today.AddDays(1), Today.AddDays(3)).UseDiscount(Ticket(10m, product)).GrossAmount);
         Assert.Equal(10m, Entry(Today.AddDays(-3), Today.AddDays(-1)).UseDiscount(Ticket(10m, product)).GrossAmount);
         Assert.Equal(10m, Entry(Today, Today).UseDiscount(Ticket(10m)).GrossAmount);
+        var unrestricted = new DiscountEntry(AggregateID<Discount>.Create(), DiscountInfo.Default with { Reduction = new RelativeReduction(0.2m) });
+        Assert.Equal(8m, unrestricted.UseDiscount(Ticket(10m)).GrossAmount);
+    }
+
+    [Fact]
+    public void AbsoluteReductionOfSubAmountsTakesItsAmountOffTheTotalOnceAsALine()
+    {
+        var parts = new ValueInfo([new PriceItem(LocalizableString.T("Seat"), PriceInfo.FromGross(10m)), new PriceItem(LocalizableString.T("Menu"), PriceInfo.FromGross(20m))]);
+
+        var reduced = new AbsoluteReduction(5m).UseReduction(parts);
+        Assert.Equal(new[] { 10m, 20m, -5m }, reduced.SubAmounts.Select(s => s.PriceInfo.GrossAmount));
+        Assert.Equal(25m, reduced.Amount.GrossAmount);
+        Assert.Equal(0m, new AbsoluteReduction(50m).UseReduction(parts).Amount.GrossAmount);
     }
 
     [Fact]

@@ -58,12 +58,14 @@ public class ModificationTests
         var store = Shop.Start();
         var id = AggregateID<Modification>.Create();
         store.Send(new OpenModification(id, Fee("Fees", 2m)));
+        store.Send(new DisableModification(id));
         store.Send(new ChangeModification(id, Fee("Service", 3m)));
 
         Assert.Empty(ModificationProjection.Instance["Fees"]);
         var entry = Assert.Single(ModificationProjection.Instance["Service"]);
         Assert.Equal(id, entry.ModificationID);
         Assert.Equal(new AbsoluteAlteration(ModificationType.Fee, 3m), entry.Info.Alteration);
+        Assert.True(entry.IsDisabled);
     }
 
     [Fact]

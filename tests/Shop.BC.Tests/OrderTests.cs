@@ -154,13 +154,17 @@ public class OrderTests
         var store = Shop.Start();
         var free = Given.Ticket(10);
         var blocked = Given.Ticket(20);
-        var id = store.Submit(free, blocked);
-        CallerCancelOrderPM.Blocked.Add(blocked.OrderItemID);
+        var unpaid = Given.Ticket(15);
+        var id = store.Submit(free, blocked, unpaid);
+        store.Pay(Given.Cash(id, 20, items: [free, blocked]));
+        CallerCancelOrderPM.Blocked.UnionWith([blocked.OrderItemID, unpaid.OrderItemID]);
         try
         {
+            Assert.False(OrderProjection.Instance[id]!.IsPaidFully(blocked.OrderItemID));
             store.Send(new RequestOrderCancellation(id, "no"));
             Assert.True(OrderProjection.Instance[free.OrderItemID]!.IsCanceled);
             Assert.False(OrderProjection.Instance[blocked.OrderItemID]!.IsCanceled);
+            Assert.True(OrderProjection.Instance[id]!.IsPaidFully(blocked.OrderItemID));
 
             store.Send(new RequestCanceledOrderRestoration(id));
             Assert.True(OrderProjection.Instance[id]!.IsCanceled);

@@ -1,8 +1,10 @@
 using ALBELOR.ContextComponents.Shop.BC.Invoice;
 using ALBELOR.ContextComponents.Shop.BC.Order;
+using ALBELOR.ContextComponents.Shop.BC.Order.Command;
 using ALBELOR.ContextComponents.Shop.BC.Payment;
 using ALBELOR.ContextComponents.Shop.BC.Payment.Command;
 using ALBELOR.ES;
+using ALBELOR.Sys;
 using Xunit;
 using static ALBELOR.ContextComponents.Shop.BC.Payment.PaymentState;
 
@@ -75,7 +77,7 @@ public class PaymentTests
     {
         var store = Shop.Start();
         var voucher = Given.Voucher(30);
-        store.Submit(voucher);
+        var voucherOrder = store.Submit(voucher);
         var order = store.Submit(Given.Ticket(50));
         var code = voucher.VoucherInfo.Code.Code;
         store.Pay(new VoucherPaymentInfo(order, 10, code, 0));
@@ -85,6 +87,11 @@ public class PaymentTests
         Assert.True(entry.IsUsed);
         Assert.Equal(15, entry.RemainingValue);
         Assert.Equal(15, OrderProjection.Instance[order]!.PaidAmount);
+
+        // Refunded to the voucher, which may then be changed; its payments stay.
+        store.Pay(new VoucherPaymentInfo(order, -15, code, 0));
+        store.Send(new RequestOrderItemChange(voucherOrder, voucher with { Text = LocalizableString.T("Gift") }));
+        Assert.Equal(3, PaymentProjection.Instance.GetVoucherEntry(code)!.Payments.Count());
     }
 
     [Fact]

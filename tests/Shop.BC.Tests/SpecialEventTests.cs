@@ -22,8 +22,8 @@ public class SpecialEventTests
         var store = Shop.Start();
         var id = AggregateID<SpecialEvent>.Create();
         store.Send(new OpenSpecialEvent(id, Info("Tandem day", Manager("Anna", "anna@example.org"))));
-        store.Send(new EditSpecialEvent(id, Info("Tandem night", Manager("Anna", "anna@example.org"))));
         store.Send(new DisableSpecialEvent(id));
+        store.Send(new EditSpecialEvent(id, Info("Tandem night", Manager("Anna", "anna@example.org"))));
 
         var entry = Assert.Single(SpecialEventProjection.Instance.GetAllEventEntries());
         Assert.Equal("Tandem night", (string)entry.Info.Title);
