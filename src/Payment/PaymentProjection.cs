@@ -16,10 +16,10 @@ namespace ALBELOR.ContextComponents.Shop.BC.Payment;
 public class PaymentProjection : Projection<PaymentProjection>, IEnumerable<PaymentProjection.PaymentEntry>
 {
     /// <summary>
-    /// Keyed by voucher code; one entry per money voucher order item, shared by code lookups and
-    /// cancellation.
+    /// Keyed by voucher code, ignoring case as the order projection does; one entry per money
+    /// voucher order item, shared by code lookups and cancellation.
     /// </summary>
-    private readonly Dictionary<string, VoucherPaymentEntry> Vouchers = new();
+    private readonly Dictionary<string, VoucherPaymentEntry> Vouchers = new(StringComparer.OrdinalIgnoreCase);
     /// <summary>
     /// Per order, the money voucher items it holds, so order-level cancel and restore can reach
     /// every voucher of that order.

@@ -81,7 +81,7 @@ public class PaymentTests
         var order = store.Submit(Given.Ticket(50));
         var code = voucher.VoucherInfo.Code.Code;
         store.Pay(new VoucherPaymentInfo(order, 10, code, 0));
-        store.Pay(new VoucherPaymentInfo(order, 5, code, 0));
+        store.Pay(new VoucherPaymentInfo(order, 5, code.ToLowerInvariant(), 0));
 
         var entry = PaymentProjection.Instance.GetVoucherEntry(code)!;
         Assert.True(entry.IsUsed);
