@@ -70,10 +70,10 @@ public record ContactInfo(
     public bool Contains(string? firstName, string? lastName, string? email, string? phone)
     {
         // printable minimum 3 symbols for a statement to be valid
-        bool validQuery(string? value) => string.IsNullOrEmpty(value) || value.Length < 3;
+        bool isTooShort(string? value) => string.IsNullOrEmpty(value) || value.Length < 3;
         // Each query under 3 characters counts as not given; if none of the four reaches 3
         // characters, the search matches nothing rather than everything.
-        if (validQuery(firstName) && validQuery(lastName) && validQuery(email) && validQuery(phone))
+        if (isTooShort(firstName) && isTooShort(lastName) && isTooShort(email) && isTooShort(phone))
             return false;
 
         // A record with no first name, last name, e-mail or primary phone never matches, even when

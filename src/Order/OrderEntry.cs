@@ -97,10 +97,10 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order
             entry = null;
 
             // Removed items are kept with their removal date so searches can still find them.
-            if (!_OrderItems.Remove(orderItemID, out var oie)) return false;
+            if (!_OrderItems.Remove(orderItemID, out var removedEntry)) return false;
 
-            _RemovedOrderItemEntries.Add(new DeletedOrderItemEntry(oie, dateOfRemoval));
-            entry = oie;
+            _RemovedOrderItemEntries.Add(new DeletedOrderItemEntry(removedEntry, dateOfRemoval));
+            entry = removedEntry;
             return true;
         }
 
@@ -123,7 +123,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order
 
             // Restoring clears the cancel flag on every item, including items canceled
             // individually.
-            foreach (OrderItemEntry? d in OrderItems) d.IsCanceled = false;
+            foreach (OrderItemEntry? item in OrderItems) item.IsCanceled = false;
         }
 
         public bool Contains(string? query, bool includeRemovedEntries = false)
@@ -161,7 +161,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order
             => _OrderItems.TryGetValue(orderItemID, out OrderItemEntry? entry)
                && (entry.OrderItem is not IValueOrderItem
                    || UnpaidAmount <= 0
-                   || TryGetPaymentGroup(orderItemID, out PaymentGroup? tmp) && tmp.PaidAmount >= tmp.Payable);
+                   || TryGetPaymentGroup(orderItemID, out PaymentGroup? paymentGroup) && paymentGroup.PaidAmount >= paymentGroup.Payable);
 
         public bool TryGetPaymentGroup(AggregateID<OrderItem> orderItemID,
             [NotNullWhen(true)] out PaymentGroup? paymentGroup)
@@ -173,17 +173,17 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order
 
             HashSet<OrderItemEntry> items = new() { basis };
 
-            var p = -1;
-            var i = -1;
+            var paymentCount = -1;
+            var itemCount = -1;
 
             // Fixed-point loop: alternately pulls in payments that name any grouped item and items
             // named by those payments, until neither set grows. Both counters start at -1 so the
             // first pass always runs; it ends because both sets only grow and are bounded by the
             // order's payments and items.
-            while (p != payments.Count || i != items.Count)
+            while (paymentCount != payments.Count || itemCount != items.Count)
             {
-                p = payments.Count;
-                i = items.Count;
+                paymentCount = payments.Count;
+                itemCount = items.Count;
 
                 foreach (PaymentEntry? payment in Payments.Where(p =>
                              p.PaymentInfo.OrderItems?.Any(id => items.Any(i => i.OrderItem.OrderItemID == id)) == true))
@@ -199,7 +199,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order
                     items.Add(entry!);
             }
 
-            var x = payments.Sum(p => p.PaymentInfo.Amount);
+            var paidAmount = payments.Sum(p => p.PaymentInfo.Amount);
 
             AggregateID<OrderItem>[]
                 itemIDs = items.Select(item => item.OrderItem.OrderItemID).ToArray();
@@ -210,7 +210,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order
             var payable = items.Where(e => !e.IsCanceled).Select(e => e.OrderItem).OfType<IValueOrderItem>().Sum(v => v.ValueInfo.Amount.GrossAmount)
                           + payments.Sum(p => p.AdditionalCost.GrossAmount);
 
-            paymentGroup = new PaymentGroup(itemIDs, x, payable);
+            paymentGroup = new PaymentGroup(itemIDs, paidAmount, payable);
             return true;
         }
 

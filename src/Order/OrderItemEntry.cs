@@ -47,7 +47,7 @@ public class OrderItemEntry
         OrderItem = orderItem;
         Submitted = submitted;
         // Captured once at creation; later changes to OrderItem do not move it.
-        InitialPointOfSale = this.OrderItem.PointOfSaleForLastChange;
+        InitialPointOfSale = OrderItem.PointOfSaleForLastChange;
     }
 
 }

@@ -19,7 +19,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order;
 /// </summary>
 public class OrderProjection : Projection<OrderProjection>, IEnumerable<OrderEntry>
 {
-    public OrderProjection(PaymentProjection payments) => this.Payments = payments; 
+    public OrderProjection(PaymentProjection payments) => Payments = payments; 
 
 	/// <summary>Access the Order-Management of an Order given its OrderID.</summary>
 	/// <param name="id">The OrderID of the Order.</param>
@@ -172,8 +172,8 @@ public class OrderProjection : Projection<OrderProjection>, IEnumerable<OrderEnt
             (GetOrderItemByVoucherCode(svpi.VoucherCode) as ServiceVoucherOrderItemEntry)?.HandlePayment(svpi);
             // Throws if the voucher code is not known, and the Add below throws if the ticket is
             // already linked.
-            AggregateID<OrderItem> voucherOI = Codes[svpi.VoucherCode];
-            OrderItemToServiceVoucherOrderItem.Add(svpi.OrderItems.First(), voucherOI);
+            AggregateID<OrderItem> voucherItemID = Codes[svpi.VoucherCode];
+            OrderItemToServiceVoucherOrderItem.Add(svpi.OrderItems.First(), voucherItemID);
             return;
         }
 
@@ -241,11 +241,11 @@ public class OrderProjection : Projection<OrderProjection>, IEnumerable<OrderEnt
             OrderItemsForDay.Add(dateOnly, items = new());
         items.Add(orderItemID);
 
-        if (orderItem is IVoucherOrderItem visitSubmitted) 
-            Codes.Add(visitSubmitted.VoucherInfo.Code.Code, orderItemID);
+        if (orderItem is IVoucherOrderItem voucherItem) 
+            Codes.Add(voucherItem.VoucherInfo.Code.Code, orderItemID);
         // An item that is both kinds adds two codes; equal codes make Add throw.
-        if (orderItem is ICodeOrderItem orderItemSubmitted)
-            Codes.Add(orderItemSubmitted.Code.Code, orderItemID);
+        if (orderItem is ICodeOrderItem codeItem)
+            Codes.Add(codeItem.Code.Code, orderItemID);
     }
     private void RemoveOrderItem(AggregateID<Order> orderID, AggregateID<OrderItem> orderItemID, DateOnly dateOfRemoval)
     {
@@ -253,10 +253,10 @@ public class OrderProjection : Projection<OrderProjection>, IEnumerable<OrderEnt
 
         // For items without a code the empty string is removed, which no registered code matches.
         var code = string.Empty;
-        if (entry.OrderItem is IVoucherOrderItem visitSubmitted)
-            code = visitSubmitted.VoucherInfo.Code.Code;
-        if (entry.OrderItem is ICodeOrderItem orderItemSubmitted)
-            code = orderItemSubmitted.Code.Code;
+        if (entry.OrderItem is IVoucherOrderItem voucherItem)
+            code = voucherItem.VoucherInfo.Code.Code;
+        if (entry.OrderItem is ICodeOrderItem codeItem)
+            code = codeItem.Code.Code;
 
         // For an item with both kinds only the ICodeOrderItem code is removed.
         Codes.Remove(code);
@@ -264,9 +264,9 @@ public class OrderProjection : Projection<OrderProjection>, IEnumerable<OrderEnt
         OrderItemToServiceVoucherOrderItem.Remove(orderItemID);
 
         // The per-day index is cleared only when the order reports that it removed the item.
-        if (Dict[orderID].RemoveOrderItem(orderItemID, dateOfRemoval, out var computedEntry))
+        if (Dict[orderID].RemoveOrderItem(orderItemID, dateOfRemoval, out var removedEntry))
         {
-            DateOnly dateOnly = DateOnly.FromDateTime(computedEntry!.Submitted.DateTime);
+            DateOnly dateOnly = DateOnly.FromDateTime(removedEntry.Submitted.DateTime);
             OrderItemsForDay[dateOnly].Remove(orderItemID);
         }
 

@@ -22,8 +22,8 @@ public class VoucherCodeProvider : Projection<VoucherCodeProvider>
         {
             var code = orderItem switch
             {
-                IVoucherOrderItem visitSubmitted => visitSubmitted.VoucherInfo.Code.Code,
-                ICodeOrderItem orderItemSubmitted => orderItemSubmitted.Code.Code,
+                IVoucherOrderItem voucherItem => voucherItem.VoucherInfo.Code.Code,
+                ICodeOrderItem codeItem => codeItem.Code.Code,
                 _ => null
             };
             if (code is not null)
@@ -61,12 +61,12 @@ public class VoucherCodeProvider : Projection<VoucherCodeProvider>
         // Zero means full hash length, 16 characters; len above 16 throws IndexOutOfRange.
         if (len == 0) len = hash.Length;
         
-        int length = CodeChars.Length;
+        int charCount = CodeChars.Length;
         StringBuilder sb = new(len);
         for (var i = 0; i < len; ++i)
         {
             // Modulo over 22 characters maps each hash byte to one code character.
-            char c = CodeChars[hash[i] % length];
+            char c = CodeChars[hash[i] % charCount];
             sb.Append(c);
         }
         return sb.ToString();

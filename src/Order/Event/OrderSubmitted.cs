@@ -10,4 +10,4 @@ namespace ALBELOR.ContextComponents.Shop.BC.Order.Event;
 /// Items are passed with the order so both are indexed in one step.
 /// </summary>
 public record OrderSubmitted(AggregateID<Order> ID, OrderInfo Order, OrderItem[] OrderItems) 
-    : ALBELOR.ContextComponents.UserManagement.BC.AggregateEvent<Order>(ID) {}
+    : AggregateEvent<Order>(ID) {}
