@@ -101,11 +101,11 @@ public abstract class BaseInvoiceProcessManager : ProjectionBasedProcessManager
         yield return new IssueInvoice(AggregateID<Invoice>.Create(), newInvoice, NumberProvider);
     }
 
-    private IEnumerable<IAggregateCommand> On(PaymentRegistered @event) => PotientiallyAddNewPayment();
+    private IEnumerable<IAggregateCommand> On(PaymentRegistered @event) => PotentiallyAddNewPayment();
 
-    private IEnumerable<IAggregateCommand> On(PaymentStateSet @event) => PotientiallyAddNewPayment();
+    private IEnumerable<IAggregateCommand> On(PaymentStateSet @event) => PotentiallyAddNewPayment();
 
-    private IEnumerable<IAggregateCommand> PotientiallyAddNewPayment()
+    private IEnumerable<IAggregateCommand> PotentiallyAddNewPayment()
     {
         // Taken and cleared first so one payment is handled once, whichever of the two payment
         // events arrives first.
@@ -138,7 +138,7 @@ public abstract class BaseInvoiceProcessManager : ProjectionBasedProcessManager
         // The copy keeps order, address and language but negates every line, so the sum is the
         // original total with the opposite sign; e.g. a line of 119.00 gross at 19 % becomes
         // -119.00 at 19 %.
-        var invoice = latestEntry.Info with
+        return latestEntry.Info with
         {
             Items = latestEntry.Info.Items.Select(oldItem =>
             {
@@ -149,7 +149,6 @@ public abstract class BaseInvoiceProcessManager : ProjectionBasedProcessManager
             Date = Time.Today,
             NumberRange = GetReversionNumberRange(latestEntry.Info.NumberRange)
         };
-        return invoice;
     }
 
     private InvoiceInfo GetNewInvoiceInfo(AggregateID<Order.Order> orderID, OrderItem[] items, ContactInfo contact, DateOnly date)

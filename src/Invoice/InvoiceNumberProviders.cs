@@ -55,7 +55,7 @@ public abstract class InvoiceNumberProvider<T> : Projection<T>, IInvoiceNumberPr
 		}
 	}
 
-	protected abstract NumberRange GetNewNumberRange(string numberRange, uint FirstNumber);
+	protected abstract NumberRange GetNewNumberRange(string numberRange, uint firstNumber);
 
 	private void MarkNumberAsUsed(InvoiceInfo invoice)
 	{
@@ -66,9 +66,7 @@ public abstract class InvoiceNumberProvider<T> : Projection<T>, IInvoiceNumberPr
 	public string NextNumber(InvoiceInfo invoice)
 	{
 		var numberRange = GetNumberRange(invoice);
-		var number = numberRange.NextNumber(invoice);
-
-		return number;
+		return numberRange.NextNumber(invoice);
 	}
 
 	protected NumberRange GetNumberRange(InvoiceInfo invoice)
@@ -126,8 +124,8 @@ public class BaseMonthInvoiceNumberRangeProvider<T> : InvoiceNumberProvider<T>
 			$"{Value}{dateRange:yyMM}{number:000}";
 	}
 
-	protected override NumberRange GetNewNumberRange(string numberRange, uint firstNumer) =>
-		new MonthNumberRange(numberRange, firstNumer);
+	protected override NumberRange GetNewNumberRange(string numberRange, uint firstNumber) =>
+		new MonthNumberRange(numberRange, firstNumber);
 }
 
 public sealed class YearInvoiceNumberRangeProvider

@@ -34,13 +34,13 @@ public class InvoiceProjection : Projection<InvoiceProjection>, IEnumerable<Invo
   public IEnumerable<InvoiceEntry> GetInvoiceForDateRange(DateOnly start, DateOnly end)
   {
     // Select all invoice entries for each order.
-    foreach (var ig in Dict
+    foreach (var entry in Dict
                .SelectMany(ig => ig.Value.Invoices)
                .ToArray()
                .Where(i => i.Info.Date >= start && i.Info.Date <= end)
             )
     {
-      yield return ig;
+      yield return entry;
     }
   }
 
@@ -81,7 +81,7 @@ public class InvoiceProjection : Projection<InvoiceProjection>, IEnumerable<Invo
   {
     var group = Dict[Invoices[@event.ID]];
     group.IsPrinted = true;
-    var entry = group?[@event.ID];
+    var entry = group[@event.ID];
     if (entry != null)
       entry.IsPrinted = true;
   }

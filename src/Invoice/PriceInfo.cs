@@ -138,5 +138,5 @@ public static class PriceInfoExtension
 	/// An empty sequence folds to null and is turned into Zero.
 	/// </summary>
 	public static PriceInfo Sum(this IEnumerable<PriceInfo> prices) =>
-		prices.Aggregate(null as PriceInfo, (p, agg) => p + agg) ?? PriceInfo.Zero;
+		prices.Aggregate(null as PriceInfo, (sum, price) => sum + price) ?? PriceInfo.Zero;
 }

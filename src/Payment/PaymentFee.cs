@@ -1,3 +1,4 @@
+using ALBELOR.ContextComponents.Shop.BC.Invoice;
 using ALBELOR.ES;
 
 namespace ALBELOR.ContextComponents.Shop.BC.Payment;
@@ -25,6 +26,6 @@ public record PaymentFee(IPaymentType PaymentType, decimal Flat, decimal Percent
         if (EndsAt > 0 && EndsAt < amount) return 0;
         if (StartsAt > 0 && StartsAt > amount) return 0;
 
-        return ALBELOR.ContextComponents.Shop.BC.Invoice.PriceInfo.MoneyRounding(Flat + (Percent * amount));
+        return PriceInfo.MoneyRounding(Flat + (Percent * amount));
     }
 }

@@ -149,7 +149,7 @@ public class PaymentProjection : Projection<PaymentProjection>, IEnumerable<Paym
         var voucherEntry = GetMoneyVoucherEntry(orderID, orderItemID);
         if (voucherEntry is null) return;
 
-        Vouchers.Remove(voucherEntry?.OrderItem.VoucherInfo.Code.Code!);
+        Vouchers.Remove(voucherEntry.OrderItem.VoucherInfo.Code.Code);
         MoneyVouchers[orderID]?.Remove(voucherEntry);
     }
 
@@ -236,7 +236,7 @@ public class PaymentProjection : Projection<PaymentProjection>, IEnumerable<Paym
         public bool IsUsed => UsedValue > decimal.Zero;
         public bool IsCanceled { get; internal set; }
 
-        public void Add(PaymentEntry id) => _Payments.Add(id);
+        public void Add(PaymentEntry payment) => _Payments.Add(payment);
 
         public VoucherPaymentEntry(MoneyVoucherOrderItem moneyVoucherOrderItem)
         {
