@@ -15,13 +15,13 @@ namespace ALBELOR.ContextComponents.Shop.BC.Account
     {
         #region private
 
-        readonly HashSet<string> UsedIDs = new();
+        readonly HashSet<string> UsedCodes = new();
 
         #region Event Handlers
 
         void On(AccountRegistered @event)
         {
-            UsedIDs.Add(@event.AccountCode);
+            UsedCodes.Add(@event.AccountCode);
         }
 
         #endregion
@@ -38,11 +38,11 @@ namespace ALBELOR.ContextComponents.Shop.BC.Account
                 // "042 317 900". Codes are stored with their spaces, and lookups in the account
                 // projection strip them.
                 var code = string.Join(' ', Enumerable.Range(0, 3).Select(_ => RandomNumberGenerator.GetInt32(999).ToString("000")));
-                if( !UsedIDs.Contains(code) )
+                if( !UsedCodes.Contains(code) )
                 {
                     // The code is reserved as soon as it is issued, so a second call cannot return
                     // it again before its AccountRegistered event arrives.
-                    UsedIDs.Add(code);
+                    UsedCodes.Add(code);
                     return code;
                 }
             }

@@ -21,7 +21,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Account
                     yield return cmd;
         }
 
-        public IEnumerable<IAggregateCommand> On(Order.Event.OrderItemAdded @event)
+        public IEnumerable<IAggregateCommand> On(OrderItemAdded @event)
             => HandleOrderItem(@event.OrderItem);
 
         /// <summary>

@@ -14,8 +14,8 @@ public record CashRegisterInfo(string Name, Guid[] CardReaderIDs) : IInfo
 
         ValidationHelper.AssertNotNull(CardReaderIDs, id, "terminal IDs");
         // An empty reader array is accepted; only default (all-zero) Guid entries are rejected.
-        foreach (var x in CardReaderIDs)
-            if (x == default)
+        foreach (var readerID in CardReaderIDs)
+            if (readerID == default)
                 throw new BCException<T>("select terminal", id);
     }
     #endregion

@@ -38,7 +38,7 @@ public class CashRegisterProjection :
     /// <summary>
     /// Enumerates all cash register entries.
     /// </summary>
-    IEnumerator<CashRegisterProjection.CashRegisterEntry> IEnumerable<CashRegisterProjection.CashRegisterEntry>.GetEnumerator()
+    IEnumerator<CashRegisterEntry> IEnumerable<CashRegisterEntry>.GetEnumerator()
     {
         return Dict.Values.GetEnumerator();
     }

@@ -28,8 +28,8 @@ public interface IDiscountRestriction : ITransferObject
         var oldPrice = item.ValueInfo.Amount;
         var newValue = discount?.Info.Reduction?.UseReduction(new ValueInfo(oldPrice)) ?? new ValueInfo(oldPrice);
         // With a null discount, the value is unchanged and no ReductionInfo is recorded.
-        var reduct = discount is null ? null : new ReductionInfo(discount.DiscountID, discount.Info.Title, discount.Info.Reduction, oldPrice);
+        var reductionInfo = discount is null ? null : new ReductionInfo(discount.DiscountID, discount.Info.Title, discount.Info.Reduction, oldPrice);
 
-        return (newValue, reduct);
+        return (newValue, reductionInfo);
     }
 }

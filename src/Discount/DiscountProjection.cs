@@ -12,7 +12,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Discount
     /// <summary>
     ///     すべての割引を表現する射影
     /// </summary>
-    public class DiscountProjection : ALBELOR.ES.Projection<DiscountProjection>, IEnumerable<DiscountProjection.DiscountEntry>
+    public class DiscountProjection : Projection<DiscountProjection>, IEnumerable<DiscountProjection.DiscountEntry>
     {
         /// <summary>
         /// Holds every open discount, enabled or not, keyed by ID; closing removes it.

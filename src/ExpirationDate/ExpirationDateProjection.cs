@@ -16,8 +16,8 @@ public class ExpirationDateProjection : Projection<ExpirationDateProjection>, IE
 		public ExpirationDateEntry(AggregateID<ExpirationDate> id,
 			ExpirationDateInfo info)
 		{
-			this.ExpirationDateID = id;
-			this.Info = info;
+			ExpirationDateID = id;
+			Info = info;
 		}
 	}
 
@@ -38,20 +38,20 @@ public class ExpirationDateProjection : Projection<ExpirationDateProjection>, IE
 	/// </summary>
 	private void On(ExpirationDateSet @event)
 	{
-		if (!Dict.TryGetValue(@event.ID, out var r))
+		if (!Dict.TryGetValue(@event.ID, out var entry))
 			Dict.Add(@event.ID, 
-				r = new ExpirationDateEntry(@event.ID, @event.Info));
+				entry = new ExpirationDateEntry(@event.ID, @event.Info));
 		else
-			r.Info = @event.Info;
+			entry.Info = @event.Info;
 
 		// A false flag never clears an existing default, and IsDefault on entries is never updated
 		// here.
 		if (@event.DefaultSetting is DefaultSetting ds)
 		{
 			if (ds.IsTicketDefault)
-				TicketDefault = r;
+				TicketDefault = entry;
 			if (ds.IsVoucherDefault)
-				VoucherDefault = r;
+				VoucherDefault = entry;
 		}
 	}
 	#endregion

@@ -32,13 +32,12 @@ public record AbsoluteMonthExpiration(int Month, int NeededBufferMonths) : IExpi
 
 	public DateOnly GetExpirationDate(DateOnly startDate)
 	{
-		var notAvaliablePeriodEnd = startDate.AddMonths(NeededBufferMonths);
+		var bufferEnd = startDate.AddMonths(NeededBufferMonths);
 
 		// The expiry lands on the first of Month strictly after the buffer ends: a start of
 		// 2023-03-10 with 2 buffer months gives 2023-05-10, so Month 5 gives 2024-05-01 and Month
 		// 6 gives 2023-06-01.
-		var expirationDate = new DateOnly(notAvaliablePeriodEnd.Year + (Month > notAvaliablePeriodEnd.Month ? 0 : 1), Month, 1);
-		return expirationDate;
+		return new DateOnly(bufferEnd.Year + (Month > bufferEnd.Month ? 0 : 1), Month, 1);
 	}
 }
 

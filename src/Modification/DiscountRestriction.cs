@@ -14,9 +14,9 @@ namespace ALBELOR.ContextComponents.Shop.BC.Modification
         {
             // A product missing from the catalogue projection falls back to a default ID, which
             // matches only if the list holds that default.
-            var item =
+            var catalogID =
                 Projection<ProductCatalogProjection>.Instance[orderItem.ProductID]?.ProductCatalogID ?? default;
-            return ProductCatalogs.Contains(item);
+            return ProductCatalogs.Contains(catalogID);
         }
     }
 

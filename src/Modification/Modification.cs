@@ -22,35 +22,35 @@ public class Modification
 	{
 		// Opening is the only step that needs the aggregate not to exist yet. Every other command
 		// needs it to exist and not be closed, so once closed it accepts no further commands.
-		ValidationHelper.AssertNotDefaultDoesntExistAndNotClosed<Modification>(cmd.ID, IsExisting, IsClosed);
+		ValidationHelper.AssertNotDefaultDoesntExistAndNotClosed(cmd.ID, IsExisting, IsClosed);
 
 		yield return new ModificationOpened(cmd.ID, cmd.Info);
 	}
 
 	private IEnumerable<IInfrastructureEvent> On(ChangeModification cmd)
 	{
-		ValidationHelper.AssertNotDefaultExistsAndNotClosed<Modification>(cmd.ID, IsExisting, IsClosed);
+		ValidationHelper.AssertNotDefaultExistsAndNotClosed(cmd.ID, IsExisting, IsClosed);
 
 		yield return new ModificationChanged(cmd.ID, cmd.Info);
 	}
 
 	private IEnumerable<IInfrastructureEvent> On(EnableModification cmd)
 	{
-		ValidationHelper.AssertNotDefaultExistsAndNotClosed<Modification>(cmd.ID, IsExisting, IsClosed);
+		ValidationHelper.AssertNotDefaultExistsAndNotClosed(cmd.ID, IsExisting, IsClosed);
 
 		yield return new ModificationEnabled(cmd.ID);
 	}
 
 	private IEnumerable<IInfrastructureEvent> On(DisableModification cmd)
 	{
-		ValidationHelper.AssertNotDefaultExistsAndNotClosed<Modification>(cmd.ID, IsExisting, IsClosed);
+		ValidationHelper.AssertNotDefaultExistsAndNotClosed(cmd.ID, IsExisting, IsClosed);
 
 		yield return new ModificationDisabled(cmd.ID);
 	}
 
 	private IEnumerable<IInfrastructureEvent> On(CloseModification cmd)
 	{
-		ValidationHelper.AssertNotDefaultExistsAndNotClosed<Modification>(cmd.ID, IsExisting, IsClosed);
+		ValidationHelper.AssertNotDefaultExistsAndNotClosed(cmd.ID, IsExisting, IsClosed);
 
 		yield return new ModificationClosed(cmd.ID);
 	}

@@ -16,7 +16,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.Modification
         /// Includes every entry not marked disabled, so opened entries count as enabled.
         /// </summary>
         public IEnumerable<ModificationEntry> EnabledModifications
-            => Modifications.Values.Where(discount => !discount.IsDisabled);
+            => Modifications.Values.Where(modification => !modification.IsDisabled);
         
         public IEnumerable<ModificationEntry> GetModifications() => Modifications.Values;
 
@@ -32,9 +32,9 @@ namespace ALBELOR.ContextComponents.Shop.BC.Modification
         {
             get
             {
-                var p = Groups.GetValueOrDefault(group);
+                var entries = Groups.GetValueOrDefault(group);
                 // An unknown group yields an empty sequence, never null.
-                return p ?? Enumerable.Empty<ModificationEntry>();
+                return entries ?? Enumerable.Empty<ModificationEntry>();
             }
         }
 
@@ -102,29 +102,29 @@ namespace ALBELOR.ContextComponents.Shop.BC.Modification
 
         #region helper
 
-        void AddModification(AggregateID<Modification> discountID, BaseModificationInfo info)
+        void AddModification(AggregateID<Modification> modificationID, BaseModificationInfo info)
         {
-            var entry = new ModificationEntry(discountID, info);
+            var entry = new ModificationEntry(modificationID, info);
             // Throws on a duplicate ID, so an open for an ID already present fails.
-            Modifications.Add(discountID, entry);
+            Modifications.Add(modificationID, entry);
             if (!Groups.TryGetValue(info.Group, out var list))
                 Groups.Add(info.Group, list = new List<ModificationEntry>());
             list.Add(entry);
         }
 
-        void RemoveModification(AggregateID<Modification> discountID)
+        void RemoveModification(AggregateID<Modification> modificationID)
         {
             // Throws for an unknown ID; the group comes from the stored info, not the event's.
-            var group = Modifications[discountID].Info.Group;
+            var group = Modifications[modificationID].Info.Group;
             if (Groups.TryGetValue(group, out var list))
             {
                 // Iterates a copy because removing from the list being enumerated would throw.
                 foreach (var modificationEntry in list.ToArray())
-                    if (modificationEntry.ModificationID == discountID)
+                    if (modificationEntry.ModificationID == modificationID)
                         list.Remove(modificationEntry);
             }
             // An emptied group keeps its key, so GetGroups can list groups with no entries.
-            Modifications.Remove(discountID);
+            Modifications.Remove(modificationID);
         }
         
         #endregion
