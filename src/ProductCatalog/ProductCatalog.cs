@@ -127,7 +127,7 @@ public class ProductCatalog : AggregateRoot<ProductCatalog>
 			case ProductEnabled:
 				break;
 			default:
-				throw new System.NotImplementedException();
+				throw new NotImplementedException();
 		}
 	}
 }

@@ -14,7 +14,7 @@ public class ProductCatalogProjection : Projection<ProductCatalogProjection>, IE
 	/// <summary>
 	/// Passes a null date so the check uses Time.Today.
 	/// </summary>
-	private static bool IsValid(bool isDisabled, DateOnly? begin, DateOnly? end, bool isProduct, [NotNullWhen(false)] out ProductInvalidReason? invalidReason) => IsValid(isDisabled, begin, end, isProduct, default, out invalidReason);
+	private static bool IsValid(bool isDisabled, DateOnly? begin, DateOnly? end, bool isProduct, [NotNullWhen(false)] out ProductInvalidReason? invalidReason) => IsValid(isDisabled, begin, end, isProduct, null, out invalidReason);
 	/// <summary>
 	/// Checks run in order disabled, not yet valid, no longer valid; only the first failing reason
 	/// is reported. A null begin or end compares false and so never fails. With date 2024-05-10,

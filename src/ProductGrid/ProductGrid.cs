@@ -75,7 +75,7 @@ public class ProductGrid : AggregateRoot<ProductGrid>
         if (!IsPlaceValid(cmd.ID, cmd.TileInfo)) yield break;
         // This check runs only after the placement check, so a placement error is reported first.
         if (cmd.AddedGridID == cmd.ID)
-            throw ProductQuickSelectException.Create(cmd.ID, $"{TError.GridCannotLinkToItself}");
+            throw ProductQuickSelectException.Create(cmd.ID, TError.GridCannotLinkToItself);
         yield return new TileGridAdded(
             cmd.ID,
             cmd.AddedGridID,
@@ -91,7 +91,7 @@ public class ProductGrid : AggregateRoot<ProductGrid>
         if (!IsProductGridValid(cmd.ID)) yield break;
         if (!IsPlaceValid(cmd.ID, cmd.TileInfo, cmd.TileID)) yield break;
         if (cmd.AddedGridID == cmd.ID)
-            throw ProductQuickSelectException.Create(cmd.ID, $"{TError.GridCannotLinkToItself}");
+            throw ProductQuickSelectException.Create(cmd.ID, TError.GridCannotLinkToItself);
         yield return new TileGridChanged(
             cmd.ID,
             cmd.AddedGridID,
@@ -199,7 +199,7 @@ public class ProductGrid : AggregateRoot<ProductGrid>
         var isOccupied = Enumerable
             .Range(tileInfo.YPos, tileInfo.Height)
             .SelectMany(y => Enumerable.Range(tileInfo.XPos, tileInfo.Width).Select(x => (x, y)))
-            .Where(p => Tiles.Values.Where(i => i.ID != ownID).Any(i => i.DoesOccupyCoordinate(p.x, p.y)))
+            .Where(p => Tiles.Values.Where(tile => tile.ID != ownID).Any(tile => tile.DoesOccupyCoordinate(p.x, p.y)))
             .Any();
         if(isOccupied) throw ProductQuickSelectException.Create(id, TError.ItemCannotBeAddedToAlreadyOccupiedSpot);
         return true;

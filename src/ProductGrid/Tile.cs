@@ -20,6 +20,6 @@ public class Tile
     /// </summary>
     public bool DoesOccupyCoordinate(int x, int y) =>
         Enumerable.Range(Info.YPos, Info.Height)
-            .SelectMany(_y => Enumerable.Range(Info.XPos, Info.Width).Select(_x => (_x, _y)))
-            .Any(p => p.Item1 == x && p.Item2 == y);
+            .SelectMany(cellY => Enumerable.Range(Info.XPos, Info.Width).Select(cellX => (cellX, cellY)))
+            .Any(p => p.cellX == x && p.cellY == y);
 }

@@ -39,7 +39,7 @@ namespace ALBELOR.ContextComponents.Shop.BC.SpecialEvent
             yield return new Event.SpecialEventDisabled(cmd.ID);
         }
 
-        public override void Apply(MQ.IEvent @event)
+        public override void Apply(IEvent @event)
         {
             switch (@event)
             {

@@ -37,9 +37,9 @@ public class SpecialEventProjection : Projection<SpecialEventProjection>, IEnume
 
 		// Managers are keyed by e-mail and the first one seen wins; later edits never update or
 		// remove an existing manager.
-		foreach (var execase in
-				info.EventManagers.Where(execase => !EventManagers.ContainsKey(execase.EmailAddress)))
-			EventManagers.Add(execase.EmailAddress, execase);
+		foreach (var manager in
+				info.EventManagers.Where(manager => !EventManagers.ContainsKey(manager.EmailAddress)))
+			EventManagers.Add(manager.EmailAddress, manager);
 	}
 
 	private void On(SpecialEventOpened @event) => AddOrEdit(@event.ID, @event.Info);
@@ -50,13 +50,13 @@ public class SpecialEventProjection : Projection<SpecialEventProjection>, IEnume
 	/// </summary>
 	private void On(SpecialEventEnabled @event)
 	{
-		if(SpecialEvents.TryGetValue(@event.ID, out var info))
-			info.IsDisabled = false;
+		if(SpecialEvents.TryGetValue(@event.ID, out var entry))
+			entry.IsDisabled = false;
 	}	
 	
 	private void On(SpecialEventDisabled @event)
 	{
-		if(SpecialEvents.TryGetValue(@event.ID, out var info))
-			info.IsDisabled = true;
+		if(SpecialEvents.TryGetValue(@event.ID, out var entry))
+			entry.IsDisabled = true;
 	}
 }

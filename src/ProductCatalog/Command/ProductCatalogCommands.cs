@@ -5,7 +5,6 @@ using ALBELOR.ContextComponents.UserManagement.BC; // AggregateCommand<>
 
 namespace ALBELOR.ContextComponents.Shop.BC.ProductCatalog.Command;
 
-using static ProductCatalog;
 
 /// <summary>
 /// AddProductCatalog

@@ -4,7 +4,6 @@ using ALBELOR.ContextComponents.UserManagement.BC; // AggregateEvent<>
 
 namespace ALBELOR.ContextComponents.Shop.BC.ProductCatalog.Event;
 
-using static ProductCatalog;
 
 
 /// <summary>
