@@ -28,9 +28,9 @@ public abstract record Reduction(decimal ReductionValue) : ITransferObject
             // total once, never below zero, and leaves the other sub-amounts as they are; a
             // relative one reduces every sub-amount.
             if (this is AbsoluteReduction)
-                subAmounts = subAmounts.Append(new PriceItem(LocalizableString.T("Reduction","Reduktion"), PriceInfo.FromGross(-Math.Min(ReductionValue, valueInfo.Amount.GrossAmount)))).ToArray();
+                return new ValueInfo(subAmounts.Append(new PriceItem(LocalizableString.T("Reduction","Reduktion"), PriceInfo.FromGross(-Math.Min(ReductionValue, valueInfo.Amount.GrossAmount)))).ToArray());
 
-            return new ValueInfo(this is AbsoluteReduction ? subAmounts : UseReduction(subAmounts));
+            return new ValueInfo(UseReduction(subAmounts));
         }
 
         // Without sub-amounts, only the single total amount is reduced.
