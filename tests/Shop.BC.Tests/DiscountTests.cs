@@ -20,7 +20,7 @@ public class DiscountTests
         DiscountInfo.Default with { Group = group, Title = LocalizableString.T("Spring"), Discountable = restriction ?? new DiscountEverything(), Reduction = new RelativeReduction(0.2m) };
 
     static TicketItem Ticket(decimal gross, AggregateID<Product> product = default) =>
-        new TicketItem(AggregateID<OrderItem>.Create(), "Ticket", PriceInfo.FromGross(gross)) with { ProductID = product };
+        Given.Ticket(gross) with { ProductID = product };
 
     [Fact]
     public void OpenedDisabledAndEnabledDiscountIsProjectedAndReducesAPrice()
